@@ -76,15 +76,14 @@ namespace XMLlesson
         }
 
         /// <summary>
-        /// The parameter holds a brand; matching is exact and case-sensitive, and an empty result
-        /// is an empty list.
+        /// Matching is exact and case-sensitive, and an empty result is an empty list.
         /// </summary>
-        public List<DVD> getDVDbyBrand(string count)
+        public List<DVD> getDVDbyBrand(string brand)
         {
             try
             {
                 var result = from d in dvdList
-                            where d.Brand == count
+                            where d.Brand == brand
                             select d;
                 return result.ToList<DVD>();
             }
